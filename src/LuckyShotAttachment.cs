@@ -1,0 +1,41 @@
+using UnityEngine;
+
+/// <summary>
+/// A timed power-up that fires lucky-shot bullets, then asks DroneManager to switch it off.
+/// </summary>
+public class LuckyShotAttachment : MonoBehaviour
+{
+    public AttachmentData attachmentDataAsset;
+    private float fireRate;
+    private float duration;
+
+    private void Awake()
+    {
+        // The saved level indexes both arrays directly, so each array needs an entry for every
+        // stored level.
+        fireRate = attachmentDataAsset.fireRates[PlayerPrefs.GetInt("LA2_3")];
+        duration = attachmentDataAsset.durations[PlayerPrefs.GetInt("LA2_3")];
+    }
+    private void OnEnable()
+    {
+        // The first shot fires at once. Re-enabling restarts both timers.
+        InvokeRepeating("FireOneShot", 0.0f, fireRate);
+        Invoke("DisableAttachment", duration);
+    }
+    private void DisableAttachment()
+    {
+        CancelInvoke("FireOneShot");
+        CancelInvoke("DisableAttachment");
+        DroneManager.DM.DeactivateLuckyShot();
+    }
+    private void FireOneShot()
+    {
+        GameObject bullet = ObjectPooling.OP.GetPooledLuckyShotBullet();
+        if (bullet == null)
+            return;
+        bullet.transform.eulerAngles = transform.eulerAngles;
+        bullet.transform.position = transform.position;
+        bullet.transform.rotation = transform.rotation;
+        bullet.SetActive(true);
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class MenuPosition : MonoBehaviour {
+
+    // Use this for initialization
+    void Start () {
+
+        // Screen centre, 10 units in front of the camera.
+        Vector3 VCPosition = new Vector3(Camera.main.pixelWidth / 2, Camera.main.pixelHeight/2, 10);
+        gameObject.transform.position = Camera.main.ScreenToWorldPoint(VCPosition);
+
+        RectTransform rt = gameObject.GetComponent<RectTransform>();
+        rt.sizeDelta = Camera.main.ScreenToWorldPoint(VCPosition); ;
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
