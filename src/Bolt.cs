@@ -80,10 +80,11 @@ public class Bolt : MonoBehaviour
             magnet = true;
 
         }
-        // Only a magnetized coin is collected by the drone. It gives no BoltCounter call here.
+        // Only a magnetized coin is collected by the drone. It counts as the player's pickup does.
         if(other.gameObject.tag == "Drone" && magnet)
         {
             magnet = false;
+            GameData.GD.BoltCounter();
             AudioManager.AM.AudioPlayer(0, 3.0f, 0.5f);
             GameObject boltParticle = ObjectPooling.OP.GetPooledSmallBolt();
             if (boltParticle == null)

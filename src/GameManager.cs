@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using UnityEngine.Advertisements;
 
 public class GameManager : MonoBehaviour
 {
@@ -194,9 +195,9 @@ public class GameManager : MonoBehaviour
             {
                 // The continue screen opens when the player can afford the price or has not yet
                 // used the ad. Otherwise the run ends at the success screen.
-                if (PlayerPrefs.GetInt("data_totalCoinCount") >= PlayerPrefs.GetInt("FailCount") * 25 || PlayerPrefs.GetInt("AdWatched") != 1)
+                if (PlayerPrefs.GetInt("data_totalCoinCount") >= (PlayerPrefs.GetInt("FailCount") + 1) * 25 || PlayerPrefs.GetInt("AdWatched") != 1)
                 {
-                    payForContinueText.text = ((PlayerPrefs.GetInt("FailCount")) * 25).ToString();
+                    payForContinueText.text = ((PlayerPrefs.GetInt("FailCount") + 1) * 25).ToString();
                     GameUIManager.GUM.FailScreen();
                 }
                 else
@@ -260,6 +261,15 @@ public class GameManager : MonoBehaviour
             totalCoinText.text = PlayerPrefs.GetInt("data_totalCoinCount").ToString("D6");
 
         }
+    }
+
+    /// <summary>
+    /// The fail screen's and the results screen's ad buttons. An ad watched to the end pays out
+    /// through UnityRewardAdWatched.
+    /// </summary>
+    public void ShowRewardedAd()
+    {
+        Advertisement.Show("rewardedVideo", new ShowOptions { resultCallback = result => { if (result == ShowResult.Finished) UnityRewardAdWatched(); } });
     }
 
     /// <summary>

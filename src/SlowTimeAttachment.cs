@@ -8,8 +8,8 @@ public class SlowTimeAttachment : MonoBehaviour
 
     private void Awake()
     {
-        // Here the stored level is treated as 1-based, so level 1 reads entry 0.
-        duration = attachmentDataAsset.durations[PlayerPrefs.GetInt("LA2_2") - 1];
+        // The saved level indexes durations directly.
+        duration = attachmentDataAsset.durations[PlayerPrefs.GetInt("LA2_2")];
     }
 
     private void OnEnable()

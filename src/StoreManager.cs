@@ -553,14 +553,23 @@ public class StoreManager : MonoBehaviour
 
 	// Clothing BUY
 	public void BuyC(int itemId) {
-	
-		// The check uses the totalCoinAmount field as it stands, with no reload, and the clothing
-		// cost is never subtracted.
+		GetTotalCoin();
+
 		if (totalCoinAmount >= clothingDataAssets[itemId-1].cost) {
 			cBuyButtons[itemId-1].gameObject.SetActive(false);
 			cEquipButtons[itemId-1].gameObject.SetActive(true);
 			PlayerPrefs.SetInt("C"+itemId, 1);
+			PlayerPrefs.SetInt("data_totalCoinCount", totalCoinAmount - clothingDataAssets[itemId-1].cost);
+			GetTotalCoin();
+			FirebaseManager.FM.UserBoughtAnItem(clothingDataAssets[itemId-1].title);
 		}
+	}
+
+
+	// The buy and upgrade methods send this to the store screen, which holds this script, so that
+	// the panels of the open tab reload; panels of closed tabs reload when they open.
+	void CallLoadData() {
+		BroadcastMessage("LoadData");
 	}
 
 
