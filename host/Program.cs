@@ -79,7 +79,7 @@ public static class Program
     }
 
     /// <summary>The object at a path from a root of the scene, active or not.</summary>
-    static GameObject Find(string path)
+    public static GameObject Find(string path)
     {
         string first = path.Split('/')[0];
         return Engine.Roots(first).Select(r => first == path ? r.transform : r.transform.Find(path.Substring(first.Length + 1)))

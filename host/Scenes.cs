@@ -107,7 +107,7 @@ public static class Scenes
     static void MenuScene()
     {
         var camera = Make("Menu Camera", tag: "MainCamera").With<Camera>().With<CameraSize>();
-        camera.transform.position = new Vector3(0, 0, -10);
+        camera.transform.position = new Vector3(0, 5, -10);
         var firebase = Make("FirebaseManager").AddComponent<FirebaseManager>();
         var menu = Make("MenuManager").AddComponent<MenuManager>();
         menu.menuCamera = camera;
@@ -247,7 +247,7 @@ public static class Scenes
             .transform.position = new Vector3(0, 18, -10);
         Make("Embers", world).With<EmberManager>().With<Renderer>();
         Make("FPS", world).With<ExplosionsFPS>();
-        Make("sparks", Make("Fire", world).With<ExplosionDemoReactivator>()).With<Renderer>();
+        Make("flash", Make("Fire", world).With<ExplosionDemoReactivator>()).With<Light>().With<ExplosionsLightCurves>();
 
         Make("GameData").With<GameData>();
         var gm = Make("GameManager").With<AudioSource>().AddComponent<GameManager>();

@@ -87,7 +87,10 @@ namespace UnityEngine
             if (nextScene != null) Load(nextScene);
         }
 
-        /// <summary>Replaces the scene: the old objects are destroyed, then the new scene wakes.</summary>
+        /// <summary>
+        /// Replaces the scene: the old objects are destroyed, then the new scene wakes and starts, ready
+        /// for its first frame and the player's input.
+        /// </summary>
         public static void Load(string scene)
         {
             nextScene = null;
@@ -107,6 +110,7 @@ namespace UnityEngine
             finally { loading = false; }
             Print("scene loaded: " + scene);
             Activate(Ordered(live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>())).ToList());
+            RunStarts();
         }
 
         /// <summary>OnApplicationQuit for every running script.</summary>
