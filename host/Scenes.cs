@@ -65,6 +65,7 @@ public static class Scenes
         lQHitParticle = Effect("hitLow");
         airHitParticle = Effect("airHit");
         coin = Prefab("coin").With<Coin>().With<Rigidbody>().With<SphereCollider>();
+        Make("model", coin).With<LookAtTheCamera>().With<Renderer>();
         bolt = Prefab("bolt").With<Bolt>().With<Rigidbody>().With<SphereCollider>();
         smallCoin = Prefab("smallCoin").With<SmallPickUp>();
         smallBolt = Prefab("smallBolt").With<SmallPickUp>(s => s.bolt = true);
@@ -88,7 +89,7 @@ public static class Scenes
     {
         var drone = Prefab("drone" + data.itemID, "Drone").With<Drone>(d => d.droneDataAssets = items.drones)
             .With<BoxCollider>(c => c.size = new Vector3(2, 1, 2));
-        Make("model", drone).With<LookAtTheCamera>().With<Renderer>();
+        Make("model", drone).With<Renderer>();
         Make("Weapon", drone).With<DroneWeaponHandler>().transform.localPosition = new Vector3(0, 1, 0);
         Make("RapidFire", drone, false).With<RapidFireAttachment>(a => a.attachmentDataAsset = items.attachment1[0]);
         Make("DoubleShot", drone, false).With<DoubleShotAttachment>(a => a.attachmentDataAsset = items.attachment1[2]);
