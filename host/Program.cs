@@ -54,6 +54,7 @@ public static class Program
             case "up":
                 var trigger = Find(rest)?.GetComponent<EventTrigger>();
                 if (trigger == null) Engine.Print("no event trigger at " + rest);
+                else if (!trigger.gameObject.activeInHierarchy) Engine.Print(rest + " is not active");
                 else
                     foreach (var entry in trigger.triggers.Where(e => e.eventID == (verb == "down" ? EventTriggerType.PointerDown : EventTriggerType.PointerUp)))
                         entry.callback.Invoke(new BaseEventData());
