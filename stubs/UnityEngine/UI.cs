@@ -62,7 +62,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick }
+    public enum EventTriggerType { PointerDown, PointerUp }
 
     public class BaseEventData { }
 
