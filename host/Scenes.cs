@@ -30,7 +30,7 @@ public static class Scenes
     public static void Register()
     {
         // The project's script execution order.
-        Engine.ExecutionOrder = new[] { typeof(GameData), typeof(MenuManager), typeof(DroneManager), typeof(GameUIManager) };
+        Engine.ExecutionOrder = new[] { typeof(GameData), typeof(MenuManager), typeof(DroneManager), typeof(Controls), typeof(GameUIManager) };
         Engine.Scenes["MenuScene"] = MenuScene;
         Engine.Scenes["GameScene"] = GameScene;
         if (items != null) return;

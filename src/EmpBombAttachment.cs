@@ -3,10 +3,12 @@ using UnityEngine;
 public class EmpBombAttachment : MonoBehaviour
 {
     private SphereCollider sCollider;
+    private float startRadius;
 
     private void Start()
     {
         sCollider = transform.GetComponent<SphereCollider>();
+        startRadius = sCollider.radius;
     }
     private void OnEnable()
     {
@@ -25,6 +27,7 @@ public class EmpBombAttachment : MonoBehaviour
     private void DisableAttachment()
     {
         CancelInvoke("DisableAttachment");
+        sCollider.radius = startRadius;
         DroneManager.DM.DeactiveEmpBomb();
     }
 }

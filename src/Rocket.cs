@@ -42,6 +42,7 @@ public class Rocket : MonoBehaviour
     {
         if (pooled == null) return;
         pooled.transform.position = position;
+        pooled.transform.rotation = Quaternion.identity;
         pooled.SetActive(true);
     }
 }

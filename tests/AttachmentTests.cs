@@ -58,6 +58,11 @@ public class AttachmentTests : Play
         Assert.Equal(8, Player.GetComponent<Controls>().playerSpeed);
         Assert.False(Get<MotionBlur>("SCENE/Main Camera").enabled);
         Assert.False(Part("SlowTime").activeSelf);
+
+        GameManager.GM.GameOver();
+        Do("click UI/btn_Skip", "click UI/Fail Screen/btn_PayForContinue", "wait 0.1");
+        Assert.Equal(20, GameData.GD.currentBoltCount);
+        Assert.True(Get<MotionBlur>("SCENE/Main Camera").enabled);
         Assert.Equal(0, Engine.Errors);
     }
 
@@ -92,6 +97,8 @@ public class AttachmentTests : Play
         Assert.False(Printed("shock wave at"));
         Destroys("EmpBomb", new Vector3(15, 8, 0), 2);
         Assert.True(Printed("shock wave at"));
+        Bolts(10);
+        Assert.Equal(1, Part("EmpBomb").GetComponent<SphereCollider>().radius);
 
         Do("click UI/btn_Pause", "click UI/Pause Screen/btn_Menu");
         Equip(3, 2);

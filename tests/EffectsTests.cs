@@ -15,6 +15,7 @@ public class EffectsTests : Play
     public void EffectAndLayoutScriptsRunWhereTheyArePlaced()
     {
         StartRun();
+        Do("key space down");
         Vector3 coinIcon = At("IconToolbar/Canvas/img_CoinIcon").transform.position, boltIcon = At("IconToolbar/Canvas/img_BoltIcon").transform.position;
         Assert.Equal(-27.76f, coinIcon.x, 2);
         Assert.Equal(69.09f, coinIcon.y, 2);

@@ -84,14 +84,19 @@ public class RunTests : Play
     [Fact]
     public void TheDroneShootsARocketDownAndItsCoinAndBoltAreCollected()
     {
-        Drop(ObjectPooling.OP.GetPooledRocket(), new Vector3(0, 39, 0));
-        WaitUntil(() => Active("airHit(Clone)"), 2);
-        Assert.Single(ObjectPooling.OP.GetComponentsInChildren<Coin>());
-        Assert.Single(ObjectPooling.OP.GetComponentsInChildren<Bolt>());
-        Do("wait 1.5");
-        Assert.Equal("1", TextAt("IconToolbar/Canvas/txt_CoinCounter"));
-        Assert.Equal("1", TextAt("IconToolbar/Canvas/txt_BoltCounter"));
-        Assert.Equal(1 / 30f, Get<Scrollbar>("UI/Drone Panel/bar_Metal").size, 3);
+        for (int shot = 1; shot <= 2; shot++)
+        {
+            Drop(ObjectPooling.OP.GetPooledRocket(), new Vector3(0, 39, 0));
+            WaitUntil(() => Active("airHit(Clone)"), 2);
+            var hit = ObjectPooling.OP.transform.Find("airHit(Clone)").position;
+            Assert.DoesNotContain(ObjectPooling.OP.GetComponentsInChildren<Bullet>(), b => Vector3.Distance(b.transform.position, hit) < 2);
+            var coin = Assert.Single(ObjectPooling.OP.GetComponentsInChildren<Coin>()).gameObject;
+            var bolt = Assert.Single(ObjectPooling.OP.GetComponentsInChildren<Bolt>()).gameObject;
+            WaitUntil(() => !coin.activeSelf && !bolt.activeSelf, 3);
+            Assert.Equal(shot.ToString(), TextAt("IconToolbar/Canvas/txt_CoinCounter"));
+            Assert.Equal(shot.ToString(), TextAt("IconToolbar/Canvas/txt_BoltCounter"));
+        }
+        Assert.Equal(2 / 30f, Get<Scrollbar>("UI/Drone Panel/bar_Metal").size, 3);
         Assert.Equal(1, GameData.GD.gameState);
     }
 

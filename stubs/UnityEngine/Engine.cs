@@ -207,7 +207,7 @@ namespace UnityEngine
                 Call(b, message);
         }
 
-        /// <summary>Each fixed step, two enabled colliders that begin to overlap tell both objects.</summary>
+        /// <summary>Each fixed step, two enabled colliders that begin to overlap tell both objects that are still active.</summary>
         static void Physics()
         {
             var colliders = live.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).ToList();
@@ -227,7 +227,7 @@ namespace UnityEngine
 
         static void Touch(Collider self, Collider other)
         {
-            if (!self.enabled || !other.enabled || !self.gameObject.activeInHierarchy || !other.gameObject.activeInHierarchy) return;
+            if (!self.enabled || !self.gameObject.activeInHierarchy) return;
             foreach (var script in self.gameObject.components.OfType<MonoBehaviour>().ToList())
                 Call(script, "OnTriggerEnter", other);
         }
