@@ -160,9 +160,8 @@ public class GameUIManager : MonoBehaviour
         failScreen.SetActive(true);
         playerTimeScore.text = "YOU SURVIVED " +  timeText.text;
 
-        // Score is in whole seconds, for example 03 : 25 gives 3 * 60 + 25 = 205.
-        GameData.GD.currentScore = min * 60 + sec;
-        GameData.GD.currentScoreString = timeText.text;
+        // The pay button is offered only when the saved coins cover the price.
+        payForContinueButton.SetActive(PlayerPrefs.GetInt("data_totalCoinCount") >= (PlayerPrefs.GetInt("FailCount") + 1) * 25);
 
         // With neither continue button active there is nothing to offer, so the fail screen is
         // skipped and results are shown at once.
@@ -234,6 +233,10 @@ public class GameUIManager : MonoBehaviour
 
                 // For example, min 1 and sec 5 show as 01 : 05.
                 timeText.text = min.ToString("D2") + " : " + sec.ToString("D2");
+
+                // Score is in whole seconds, for example 03 : 25 gives 3 * 60 + 25 = 205.
+                GameData.GD.currentScore = min * 60 + sec;
+                GameData.GD.currentScoreString = timeText.text;
             }
 
             // Close fail screen and turn back to success screen in 10 second.

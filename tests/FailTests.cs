@@ -101,10 +101,29 @@ public class FailTests : Play
         Assert.Equal("2", TextAt("IconToolbar/Canvas/txt_BoltCounter"));
         Assert.Equal(252, PlayerPrefs.GetInt("data_totalCoinCount"));
 
+        PlayerPrefs.SetInt("data_totalCoinCount", 0);
         Die();
         Do("click UI/btn_Skip");
-        Assert.False(At("UI/Fail Screen/btn_AdForContinue").activeSelf);
-        Assert.True(At("UI/Fail Screen/btn_PayForContinue").activeSelf);
+        Assert.False(At("UI/Fail Screen").activeSelf);
+        Assert.True(At("UI/Success Screen").activeSelf);
+    }
+
+    [Fact]
+    public void WithoutTheCoinsOnlyTheAdIsOfferedThenTheRunEndsAtTheResultsWithItsBestScore()
+    {
+        PlayerPrefs.SetInt("data_totalCoinCount", 6);
+        Do("wait 2");
+        Die();
+        Assert.True(Printed("analytics: post_score content_type=User Failed, score=3"));
+        Do("click UI/btn_Skip");
+        Assert.False(At("UI/Fail Screen/btn_PayForContinue").activeSelf);
+        Do("click UI/Fail Screen/btn_AdForContinue", "wait 2");
+
+        Die();
+        WaitUntil(() => At("UI/Success Screen").activeSelf, 6);
+        Assert.False(At("UI/Fail Screen").activeSelf);
+        Assert.Equal(TextAt("UI/Toolbar/Timer"), TextAt("UI/Success Screen/Stats/txt_bestScore"));
+        Assert.Equal(6, PlayerPrefs.GetInt("data_totalCoinCount"));
     }
 
     [Fact]
