@@ -5,6 +5,7 @@ public class AudioManager : MonoBehaviour
 {
     public static AudioManager AM;
     [SerializeField] private AudioClip[] audios;
+    private float fxVolume = 1;
     
     private void Awake()
     {
@@ -20,8 +21,7 @@ public class AudioManager : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("settings_customFXVolume") == 1)
         {
-            AudioSource audio = GetComponent<AudioSource>();
-            audio.volume = PlayerPrefs.GetFloat("settings_fxVolume");
+            fxVolume = PlayerPrefs.GetFloat("settings_fxVolume");
         }
         
         // Clip indices follow the order Resources.LoadAll returns for AudioFX. This replaces any
@@ -31,13 +31,13 @@ public class AudioManager : MonoBehaviour
     }
 
     /// <summary>
-    /// audioVolume overrides the settings volume from Start for every later sound. duration is
+    /// audioVolume is scaled by the FX volume that Start read from the settings. duration is
     /// passed as PlayOneShot's volume scale.
     /// </summary>
     public void AudioPlayer(int audioIndex, float duration, float audioVolume)
     {
         AudioSource audio = GetComponent<AudioSource>();
-        audio.volume = audioVolume;
+        audio.volume = audioVolume * fxVolume;
         audio.PlayOneShot(audios[audioIndex], duration);
     }
 }

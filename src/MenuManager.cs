@@ -129,17 +129,10 @@ public class MenuManager : MonoBehaviour {
         settingsScreen.SetActive(false);
 
         //Save sound settings.
-        if(musicVolume.value != 1)
-        {
-            PlayerPrefs.SetFloat("settings_musicVolume",    musicVolume.value);
-            PlayerPrefs.SetInt("settings_customMusicVolume", 1);
-        }
-
-        if (fxVolume.value != 1)
-        {
-            PlayerPrefs.SetFloat("settings_fxVolume",       fxVolume.value);
-            PlayerPrefs.SetInt("settings_customFXVolume", 1);
-        }
+        PlayerPrefs.SetFloat("settings_musicVolume",    musicVolume.value);
+        PlayerPrefs.SetInt("settings_customMusicVolume", 1);
+        PlayerPrefs.SetFloat("settings_fxVolume",       fxVolume.value);
+        PlayerPrefs.SetInt("settings_customFXVolume", 1);
     }
 
     public void OpenStore()

@@ -108,10 +108,6 @@ public class StoreManager : MonoBehaviour
 		totalCoinString.text = totalCoinAmount.ToString();
 	}
 
-	/// <summary>
-	/// Clothing is hidden here but its button colours are not reset, so the clothing tab button
-	/// stays dark after it has been opened once.
-	/// </summary>
 	public void CloseOtherTabs() {
 		dronesTab.SetActive(false);
 		a1Tab.SetActive(false);
@@ -123,12 +119,14 @@ public class StoreManager : MonoBehaviour
 		a1Button.GetComponent<Image>().color = passiveButtonColor;
 		a2Button.GetComponent<Image>().color = passiveButtonColor;
 		a3Button.GetComponent<Image>().color = passiveButtonColor;
+		clothingButton.GetComponent<Image>().color = passiveButtonColor;
 
 		// Each tab button's label is expected to be its first child, holding a Text component.
 		dronesButton.transform.GetChild(0).GetComponent<Text>().color = passiveTextColor;
 		a1Button.transform.GetChild(0).GetComponent<Text>().color = passiveTextColor;
 		a2Button.transform.GetChild(0).GetComponent<Text>().color = passiveTextColor;
 		a3Button.transform.GetChild(0).GetComponent<Text>().color = passiveTextColor;
+		clothingButton.transform.GetChild(0).GetComponent<Text>().color = passiveTextColor;
 	}
 
 	public void DronesTab() {
@@ -169,9 +167,8 @@ public class StoreManager : MonoBehaviour
 		CloseOtherTabs();
 		clothingTab.SetActive(true);
 
-		// Only the clothing button background is changed, using the same value as
-		// activeButtonColor; its label colour is left unchanged.
-		clothingButton.GetComponent<Image>().color = new Color32(41,41,41,255);
+		clothingButton.GetComponent<Image>().color = activeButtonColor;
+		clothingButton.transform.GetChild(0).GetComponent<Text>().color = activeTextColor;
 
 		tabDescription.text = "HATS, TSHORTS, PANTS";
 	}
@@ -464,7 +461,13 @@ public class StoreManager : MonoBehaviour
 
 		if (itemId !=0) {
 		cEquipButtons[itemId-1].transform.GetChild(0).GetComponent<Text>().text = "Equiped";
+
+        clothingImageSlots[0].sprite = clothingDataAssets[itemId - 1].clothSprite;
+        clothingImageSlots[0].gameObject.SetActive(true);
 		}
+        else {
+        	clothingImageSlots[0].gameObject.SetActive(false);
+        }
 	}
 
 

@@ -72,7 +72,13 @@ public class MenuTests : Play
 
         StartRun();
         Assert.Equal(0.25f, GameManager.GM.GetComponent<AudioSource>().volume);
-        Assert.Equal(0.5f, AudioManager.AM.GetComponent<AudioSource>().volume);
+        AudioManager.AM.AudioPlayer(0, 3f, 0.5f);
+        Assert.True(Printed("sound: pickup at volume 0.25 x 3"));
+
+        Do("click UI/btn_Pause", "click UI/Pause Screen/btn_Menu", "click Canvas/btn_Settings", "slide Canvas/Settings Screen/sld_Music 1",
+           "click Canvas/Settings Screen/btn_Close");
+        StartRun();
+        Assert.Equal(1, GameManager.GM.GetComponent<AudioSource>().volume);
     }
 
     [Fact]

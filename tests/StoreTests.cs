@@ -26,6 +26,11 @@ public class StoreTests : Play
         Assert.Equal((Color)new Color32(41, 41, 41, 255), Get<Image>(Store + "Tabs/btn_A1").color);
         Assert.Equal((Color)new Color32(226, 130, 37, 255), Get<Text>(Store + "Tabs/btn_A1/label").color);
         Assert.Equal((Color)new Color32(80, 80, 80, 255), Get<Image>(Store + "Tabs/btn_Drones").color);
+        Do("click " + Store + "Tabs/btn_Clothing");
+        Assert.Equal((Color)new Color32(226, 130, 37, 255), Get<Text>(Store + "Tabs/btn_Clothing/label").color);
+        Do("click " + Store + "Tabs/btn_A1");
+        Assert.Equal((Color)new Color32(80, 80, 80, 255), Get<Image>(Store + "Tabs/btn_Clothing").color);
+        Assert.Equal((Color)new Color32(47, 47, 47, 255), Get<Text>(Store + "Tabs/btn_Clothing/label").color);
 
         Do("click " + Store + "Tabs/btn_A2");
         Assert.Contains(Store + "Tabs/btn_A2 is not interactable", lines);
@@ -87,6 +92,9 @@ public class StoreTests : Play
         Assert.Equal(2, PlayerPrefs.GetInt("EquipedD"));
         Assert.True(Printed("analytics: join_group content_type=Hawk"));
         Assert.False(Shown("Preview/img_A1"));
+
+        Do("click " + Store + "Tabs/btn_Clothing", "click " + Store + "Clothing/Cap/btn_Buy", "click " + Store + "Clothing/Cap/btn_Equip");
+        Assert.Equal("Cap", Get<Image>(Store + "Preview/img_Clothing").sprite.name);
     }
 
     [Fact]
