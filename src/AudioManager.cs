@@ -10,7 +10,7 @@ public class AudioManager : MonoBehaviour
     private void Awake()
     {
         if (AM != null)
-            Destroy(AM);
+            Destroy(this);
 
         else
             AM = this;

@@ -26,8 +26,9 @@ public class Bolt : MonoBehaviour
     private void OnDisable()
     {
         // Cancelling on disable stops an early pickup from leaving a timer that would disable the
-        // reused coin later.
+        // reused coin later, and the reused coin starts unmagnetized.
         CancelInvoke();
+        magnet = false;
     }
 
     private void DestroyBolt()

@@ -14,7 +14,7 @@ public class BoltIconAnimation : MonoBehaviour
         // A second instance does not replace the first one registered.
         if(BIA != null)
         {
-            Destroy(BIA);
+            Destroy(this);
         }
         else
         {

@@ -13,7 +13,7 @@ public class CoinIconAnimation : MonoBehaviour
     private void Awake()
     {
         if (CIA != null)
-            Destroy(CIA);
+            Destroy(this);
         
         else
             CIA = this;

@@ -51,7 +51,7 @@ public class DroneManager : MonoBehaviour
     private void Awake()
     {
         if (DM != null)
-            Destroy(DM);
+            Destroy(this);
 
         else
             DM = this;
@@ -266,6 +266,7 @@ public class DroneManager : MonoBehaviour
             else
             {
                 a3Bar.size = 1;
+                Attachment3Picker();
             }
         }
     }

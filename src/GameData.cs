@@ -42,7 +42,7 @@ public class GameData : MonoBehaviour
         Application.targetFrameRate = 60;
         
         if (GD != null) 
-            Destroy(GD);
+            Destroy(this);
         
         else
             GD = this;

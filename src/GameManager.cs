@@ -30,7 +30,7 @@ public class GameManager : MonoBehaviour
         
         
         if (GM != null) 
-            Destroy(GM);
+            Destroy(this);
         
         else
             GM = this;

@@ -35,16 +35,15 @@ public class GameUIManager : MonoBehaviour
     string secString, minString;
     int sec=0, min=0;
     bool pause = false;                                                       // A state to pause the game or not.
+    int stateBeforePause;                                                     // The game state to return to on unpause.
 
     private void Awake()
     {
         // Singleton initialization
         if (GUM != null)
         {
-            // A second instance destroys the existing GUM component instead of itself, and GUM is
-            // left pointing at the destroyed one, so GUM is only set when no instance existed
-            // before.
-            Destroy(GUM);
+            // A second instance destroys itself, so GUM keeps the one that was there first.
+            Destroy(this);
         }
         else
         {
@@ -274,6 +273,7 @@ public class GameUIManager : MonoBehaviour
         {
             mCamera.GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized>().enabled = pause;
             Time.timeScale = 0;
+            stateBeforePause = GameData.GD.gameState;
             GameData.GD.gameState = 6;
             pauseScreen.SetActive(true);
         }
@@ -281,8 +281,8 @@ public class GameUIManager : MonoBehaviour
         {
             mCamera.GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized>().enabled = pause;
             Time.timeScale = 1;
-            // Unpausing always returns to state 1, whatever state was active before the pause.
-            GameData.GD.gameState = 1;
+            // Unpausing returns to the state that was active before the pause.
+            GameData.GD.gameState = stateBeforePause;
             pauseScreen.SetActive(false);
         }
     }

@@ -77,10 +77,9 @@ public class StoreManager : MonoBehaviour
 
 
     void Awake() {
-    	// When an instance already exists, the one already stored in SM is destroyed and SM is not
-    	// reassigned to this one.
+    	// When an instance already exists, this new one is destroyed and SM keeps the first.
     	if (SM != null) {
-    		Destroy(SM);
+    		Destroy(this);
     	}
 
     	else {
@@ -710,9 +709,9 @@ public class StoreManager : MonoBehaviour
 			// level becomes 3, after which no further upgrade passes the check.
 			int currentLevel = PlayerPrefs.GetInt("LA1_" + itemId);
 			
-			// The label is set to the cost just paid, read at the old level, so after an upgrade
-			// from level 0 it shows upgradeCosts[0].
-			a1UpgradeButtons[itemId-1].transform.GetChild(1).GetComponent<Text>().text = attachment1DataAssets[itemId-1].upgradeCosts[PlayerPrefs.GetInt("LA1_" + itemId)].ToString();
+			// The label shows the next upgrade's cost, so after an upgrade from level 0 it shows
+			// upgradeCosts[1].
+			a1UpgradeButtons[itemId-1].transform.GetChild(1).GetComponent<Text>().text = attachment1DataAssets[itemId-1].upgradeCosts[currentLevel + 1].ToString();
 
 			// Coins are written back as the amount read at the start minus the cost; with 500
 			// coins and a cost of 120 the stored total becomes 380.
@@ -742,7 +741,7 @@ public class StoreManager : MonoBehaviour
 
 			int currentLevel = PlayerPrefs.GetInt("LA2_" + itemId);
 			
-			a2UpgradeButtons[itemId-1].transform.GetChild(1).GetComponent<Text>().text = attachment2DataAssets[itemId-1].upgradeCosts[PlayerPrefs.GetInt("LA2_" + itemId)].ToString();
+			a2UpgradeButtons[itemId-1].transform.GetChild(1).GetComponent<Text>().text = attachment2DataAssets[itemId-1].upgradeCosts[currentLevel + 1].ToString();
 
 			PlayerPrefs.SetInt("data_totalCoinCount", totalCoinAmount - attachment2DataAssets[itemId-1].upgradeCosts[PlayerPrefs.GetInt("LA2_" + itemId)]) ;
 
@@ -766,7 +765,7 @@ public class StoreManager : MonoBehaviour
 
 			int currentLevel = PlayerPrefs.GetInt("LA3_" + itemId);
 			
-			a3UpgradeButtons[itemId-1].transform.GetChild(1).GetComponent<Text>().text = attachment3DataAssets[itemId-1].upgradeCosts[PlayerPrefs.GetInt("LA3_" + itemId)].ToString();
+			a3UpgradeButtons[itemId-1].transform.GetChild(1).GetComponent<Text>().text = attachment3DataAssets[itemId-1].upgradeCosts[currentLevel + 1].ToString();
 
 			PlayerPrefs.SetInt("data_totalCoinCount", totalCoinAmount - attachment3DataAssets[itemId-1].upgradeCosts[PlayerPrefs.GetInt("LA3_" + itemId)]) ;
 

@@ -10,7 +10,8 @@ public class MenuPosition : MonoBehaviour {
         gameObject.transform.position = Camera.main.ScreenToWorldPoint(VCPosition);
 
         RectTransform rt = gameObject.GetComponent<RectTransform>();
-        rt.sizeDelta = Camera.main.ScreenToWorldPoint(VCPosition); ;
+        // Sized to the screen: twice the world distance from its lower left corner to its centre.
+        rt.sizeDelta = (Camera.main.ScreenToWorldPoint(VCPosition) - Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 10))) * 2;
 	
 	}
 	

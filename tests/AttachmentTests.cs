@@ -69,12 +69,24 @@ public class AttachmentTests : Play
     [Fact]
     public void TheMagnetPullsBoltsToTheDroneWhereTheyCount()
     {
-        Equip(2, 1);
+        PlayerPrefs.SetInt("A21", 1);
+        PlayerPrefs.SetInt("EquipedA2", 1);
+        StartRun();
         Bolts(20);
+
+        // One that the player catches on its way to the drone counts, and falls straight again when reused.
+        var caught = Drop(ObjectPooling.OP.GetPooledBolt(), Player.transform.position + new Vector3(0, -3.5f, 0));
+        WaitUntil(() => !caught.activeSelf, 1);
+        Assert.Equal(21, GameData.GD.currentBoltCount);
+        Assert.Same(caught, Drop(ObjectPooling.OP.GetPooledBolt(), new Vector3(20, 30, 0)));
+        Do("wait 0.1");
+        Assert.Equal(20, caught.transform.position.x, 3);
+
+        Do("key space down");
         var bolt = Drop(ObjectPooling.OP.GetPooledBolt(), Drone.transform.position + new Vector3(10, 5, 0));
         WaitUntil(() => !bolt.activeSelf, 2);
-        Assert.Equal(21, GameData.GD.currentBoltCount);
-        Assert.Equal("21", TextAt("IconToolbar/Canvas/txt_BoltCounter"));
+        Assert.Equal(22, GameData.GD.currentBoltCount);
+        Assert.Equal("22", TextAt("IconToolbar/Canvas/txt_BoltCounter"));
         Do("wait 4");
         Assert.False(Part("Magnet").activeSelf);
     }

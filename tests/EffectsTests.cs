@@ -8,7 +8,9 @@ public class EffectsTests : Play
     {
         Assert.Equal(60f / 1080 * 960, Get<Camera>("Menu Camera").orthographicSize, 3);
         Assert.Equal(new Vector3(0, 5, 0), At("Canvas").transform.position);
-        Assert.Equal(5, Get<RectTransform>("Canvas").sizeDelta.y);
+        Vector2 size = Get<RectTransform>("Canvas").sizeDelta;
+        Assert.Equal(60, size.x, 3);
+        Assert.Equal(60f / 1080 * 1920, size.y, 3);
     }
 
     [Fact]
