@@ -61,10 +61,9 @@ public class FirebaseManager : MonoBehaviour
 
     public void UserFailed()
     {
-        // The score is cast to long to match the integer overload of Parameter.
         FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventPostScore,
           new Parameter(FirebaseAnalytics.ParameterContentType, "User Failed"),
-          new Parameter(FirebaseAnalytics.ParameterScore, (long)GameData.GD.currentScore));
+          new Parameter(FirebaseAnalytics.ParameterScore, GameData.GD.currentScore));
     }
 
     public void UserPayedForContinue()

@@ -80,7 +80,7 @@ public class ObjectPooling : MonoBehaviour
         // methods. Every loop follows this pattern.
         for (int i = 0; i < pooledRocketAmount; i++)
         {
-            GameObject obj = Instantiate(pooledRocket) as GameObject;
+            GameObject obj = Instantiate(pooledRocket);
             obj.transform.parent = transform;
             obj.SetActive(false);
             pooledRockets.Add(obj);
@@ -88,7 +88,7 @@ public class ObjectPooling : MonoBehaviour
 
         for(int i = 0; i < pooledParticleAmount; i++)
         {
-            GameObject obj = Instantiate(pooledParticle) as GameObject;
+            GameObject obj = Instantiate(pooledParticle);
             obj.transform.parent = transform;
             obj.SetActive(false);
             pooledParticles.Add(obj);
@@ -96,7 +96,7 @@ public class ObjectPooling : MonoBehaviour
 
         for(int i = 0; i < pooledCoinAmount; i++)
         {
-            GameObject obj = Instantiate(pooledCoin) as GameObject;
+            GameObject obj = Instantiate(pooledCoin);
             obj.transform.parent = transform;
             obj.SetActive(false);
             pooledCoins.Add(obj);
@@ -106,7 +106,7 @@ public class ObjectPooling : MonoBehaviour
         // is true.
         for(int i = 0; i < pooledHitParticleAmount; i++)
         {
-            GameObject obj = Instantiate(pooledHitParticle) as GameObject;
+            GameObject obj = Instantiate(pooledHitParticle);
             obj.transform.parent = transform;
             obj.SetActive(false);
             pooledHitParticles.Add(obj);
@@ -114,7 +114,7 @@ public class ObjectPooling : MonoBehaviour
 
         for(int i = 0; i < pooledAirHitParticleAmount; i++)
         {
-            GameObject obj = Instantiate(pooledAirHitParticle) as GameObject;
+            GameObject obj = Instantiate(pooledAirHitParticle);
             obj.transform.parent = transform;
             obj.SetActive(false);
             pooledAirHitParticles.Add(obj);
@@ -122,7 +122,7 @@ public class ObjectPooling : MonoBehaviour
 
         for(int i = 0; i < pooledSmallCoinAmount; i++)
         {
-            GameObject obj = Instantiate(pooledSmallCoin) as GameObject;
+            GameObject obj = Instantiate(pooledSmallCoin);
             obj.transform.parent = transform;
             obj.SetActive(false);
             pooledSmallCoins.Add(obj);
@@ -130,7 +130,7 @@ public class ObjectPooling : MonoBehaviour
 
         for(int i = 0; i < pooledCoinParticleAmount; i++)
         {
-            GameObject obj = Instantiate(pooledCoinParticle) as GameObject;
+            GameObject obj = Instantiate(pooledCoinParticle);
             obj.transform.parent = transform;
             obj.SetActive(false);
             pooledCoinParticles.Add(obj);
@@ -138,7 +138,7 @@ public class ObjectPooling : MonoBehaviour
 
         for(int i = 0; i < pooledBoltParticleAmount; i++)
         {
-            GameObject obj = Instantiate(pooledBoltParticle) as GameObject;
+            GameObject obj = Instantiate(pooledBoltParticle);
             obj.transform.parent = transform;
             obj.SetActive(false);
             pooledBoltParticles.Add(obj);
@@ -146,7 +146,7 @@ public class ObjectPooling : MonoBehaviour
 
         for(int i = 0; i < pooledBoltAmount; i++)
         {
-            GameObject obj = Instantiate(pooledBolt) as GameObject;
+            GameObject obj = Instantiate(pooledBolt);
             obj.transform.parent = transform;
             obj.SetActive(false);
             pooledBolts.Add(obj);
@@ -154,7 +154,7 @@ public class ObjectPooling : MonoBehaviour
 
         for(int i = 0; i < pooledSmallBoltAmount; i++)
         {
-            GameObject obj = Instantiate(pooledSmallBolt) as GameObject;
+            GameObject obj = Instantiate(pooledSmallBolt);
             obj.transform.parent = transform;
             obj.SetActive(false);
             pooledSmallBolts.Add(obj);
@@ -162,7 +162,7 @@ public class ObjectPooling : MonoBehaviour
 
         for(int i = 0; i < pooledDroneBulletAmount; i++)
         {
-            GameObject obj = Instantiate(pooledDroneBullet) as GameObject;
+            GameObject obj = Instantiate(pooledDroneBullet);
             obj.transform.parent = transform;
             obj.SetActive(false);
             pooledDroneBullets.Add(obj);
@@ -170,7 +170,7 @@ public class ObjectPooling : MonoBehaviour
 
         for(int i = 0; i < pooledSideShotBulletAmount; i++)
         {
-            GameObject obj = Instantiate(pooledSideShotBullet) as GameObject;
+            GameObject obj = Instantiate(pooledSideShotBullet);
             obj.transform.parent = transform;
             obj.SetActive(false);
             pooledSideShotBullets.Add(obj);
@@ -178,7 +178,7 @@ public class ObjectPooling : MonoBehaviour
 
         for (int i = 0; i < pooledLuckyShotBulletAmount; i++)
         {
-            GameObject obj = Instantiate(pooledLuckyShotBullet) as GameObject;
+            GameObject obj = Instantiate(pooledLuckyShotBullet);
             obj.transform.parent = transform;
             obj.SetActive(false);
             pooledLuckyShotBullets.Add(obj);
@@ -204,7 +204,7 @@ public class ObjectPooling : MonoBehaviour
         // must check for it.
         if(willGrow)
         {
-            GameObject obj = Instantiate(pooledRocket) as GameObject;
+            GameObject obj = Instantiate(pooledRocket);
             obj.transform.parent = transform;
             pooledRockets.Add(obj);
             return obj;
@@ -225,7 +225,7 @@ public class ObjectPooling : MonoBehaviour
 
         if (willGrow)
         {
-            GameObject obj = Instantiate(pooledParticle) as GameObject;
+            GameObject obj = Instantiate(pooledParticle);
             obj.transform.parent = transform;
             pooledParticles.Add(obj);
             return obj;
@@ -246,7 +246,7 @@ public class ObjectPooling : MonoBehaviour
 
         if (willGrow)
         {
-            GameObject obj = Instantiate(pooledHitParticle) as GameObject;
+            GameObject obj = Instantiate(pooledHitParticle);
             obj.transform.parent = transform;
             pooledHitParticles.Add(obj);
             return obj;
@@ -267,7 +267,7 @@ public class ObjectPooling : MonoBehaviour
 
         if (willGrow)
         {
-            GameObject obj = Instantiate(pooledAirHitParticle) as GameObject;
+            GameObject obj = Instantiate(pooledAirHitParticle);
             obj.transform.parent = transform;
             pooledAirHitParticles.Add(obj);
             return obj;
@@ -288,7 +288,7 @@ public class ObjectPooling : MonoBehaviour
 
         if (willGrow)
         {
-            GameObject obj = Instantiate(pooledCoin) as GameObject;
+            GameObject obj = Instantiate(pooledCoin);
             obj.transform.parent = transform;
             pooledCoins.Add(obj);
             return obj;
@@ -309,7 +309,7 @@ public class ObjectPooling : MonoBehaviour
 
         if (willGrow)
         {
-            GameObject obj = Instantiate(pooledSmallCoin) as GameObject;
+            GameObject obj = Instantiate(pooledSmallCoin);
             obj.transform.parent = transform;
             pooledSmallCoins.Add(obj);
             return obj;
@@ -330,7 +330,7 @@ public class ObjectPooling : MonoBehaviour
 
         if (willGrow)
         {
-            GameObject obj = Instantiate(pooledCoinParticle) as GameObject;
+            GameObject obj = Instantiate(pooledCoinParticle);
             obj.transform.parent = transform;
             pooledCoinParticles.Add(obj);
             return obj;
@@ -351,7 +351,7 @@ public class ObjectPooling : MonoBehaviour
 
         if (willGrow)
         {
-            GameObject obj = Instantiate(pooledBoltParticle) as GameObject;
+            GameObject obj = Instantiate(pooledBoltParticle);
             obj.transform.parent = transform;
             pooledBoltParticles.Add(obj);
             return obj;
@@ -372,7 +372,7 @@ public class ObjectPooling : MonoBehaviour
 
         if (willGrow)
         {
-            GameObject obj = Instantiate(pooledBolt) as GameObject;
+            GameObject obj = Instantiate(pooledBolt);
             obj.transform.parent = transform;
             pooledBolts.Add(obj);
             return obj;
@@ -393,7 +393,7 @@ public class ObjectPooling : MonoBehaviour
 
         if (willGrow)
         {
-            GameObject obj = Instantiate(pooledSmallBolt) as GameObject;
+            GameObject obj = Instantiate(pooledSmallBolt);
             obj.transform.parent = transform;
             pooledSmallBolts.Add(obj);
             return obj;
@@ -414,7 +414,7 @@ public class ObjectPooling : MonoBehaviour
 
         if (willGrow)
         {
-            GameObject obj = Instantiate(pooledDroneBullet) as GameObject;
+            GameObject obj = Instantiate(pooledDroneBullet);
             obj.transform.parent = transform;
             pooledDroneBullets.Add(obj);
             return obj;
@@ -435,7 +435,7 @@ public class ObjectPooling : MonoBehaviour
 
         if (willGrow)
         {
-            GameObject obj = Instantiate(pooledSideShotBullet) as GameObject;
+            GameObject obj = Instantiate(pooledSideShotBullet);
             obj.transform.parent = transform;
             pooledSideShotBullets.Add(obj);
             return obj;
@@ -456,7 +456,7 @@ public class ObjectPooling : MonoBehaviour
 
         if (willGrow)
         {
-            GameObject obj = Instantiate(pooledLuckyShotBullet) as GameObject;
+            GameObject obj = Instantiate(pooledLuckyShotBullet);
             obj.transform.parent = transform;
             pooledLuckyShotBullets.Add(obj);
             return obj;
