@@ -26,8 +26,7 @@ public class AudioManager : MonoBehaviour
         
         // Clip indices follow the order Resources.LoadAll returns for AudioFX. This replaces any
         // list set in the inspector.
-        AudioClip[] audioFiles = Resources.LoadAll("AudioFX", typeof(AudioClip)).Cast<AudioClip>().ToArray();
-        audios = audioFiles;
+        audios = Resources.LoadAll("AudioFX", typeof(AudioClip)).Cast<AudioClip>().ToArray();
     }
 
     /// <summary>

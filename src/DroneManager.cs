@@ -142,11 +142,9 @@ public class DroneManager : MonoBehaviour
         if (GameData.GD.currentBoltCount <= 30)
         {
             //! DRONE ATTACK BAR AYARLANMASI
-            float time = GameData.GD.currentBoltCount / 30f;
-                  
             // Fills linearly up to 30 bolts, so 15 bolts gives 0.5. Past 30 the bar keeps its last
             // size.
-            metalBar.size = time;    
+            metalBar.size = GameData.GD.currentBoltCount / 30f;
         }
 
         if (equipedA1 != 0)
@@ -183,10 +181,7 @@ public class DroneManager : MonoBehaviour
             {
                 currentA1++;
                 // currentA1 is a float, so this is not integer division.
-                float time = currentA1 / rA1;
-                
-                
-                a1Bar.size = time;
+                a1Bar.size = currentA1 / rA1;
 
             }
 
@@ -213,10 +208,7 @@ public class DroneManager : MonoBehaviour
                 if (currentA2 < (rA2 - 1))
                 {
                     currentA2++;
-                    float time = currentA2 / rA2;
-                    
-                    
-                    a2Bar.size = time;
+                    a2Bar.size = currentA2 / rA2;
 
                 }
 
@@ -249,10 +241,7 @@ public class DroneManager : MonoBehaviour
                 if (currentA3 < (rA3 - 1))
                 {
                     currentA3++;
-                    float time = currentA3 / rA3;
-                    
-                    
-                    a3Bar.size = time;
+                    a3Bar.size = currentA3 / rA3;
 
                 }
 

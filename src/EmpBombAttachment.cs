@@ -12,10 +12,8 @@ public class EmpBombAttachment : MonoBehaviour
     }
     private void OnEnable()
     {
-        Vector3 pos = transform.position;
-
         // This is only the visual wave. Hits come from the growing sphere collider.
-        ShockWave.Get().StartIt(pos, false, 0.4f, 2f, 0.1f, 0.2f);
+        ShockWave.Get().StartIt(transform.position, false, 0.4f, 2f, 0.1f, 0.2f);
 
         Invoke("DisableAttachment", 2);
     }

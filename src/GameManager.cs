@@ -247,15 +247,13 @@ public class GameManager : MonoBehaviour
 
         if (GameData.GD.gameState == 4)
         {
-            int temp = PlayerPrefs.GetInt("data_totalCoinCount");
-
             doubleCoinAdButton.SetActive(false);
             int tempCoin = GameData.GD.currentCoinCount;
             doubleCoinCalculatorText.text = tempCoin.ToString() + " X 2 = " + (tempCoin * 2).ToString() + " C";
             
             // Adds currentCoinCount to the saved total again, as the "X 2" text shows. The counter
             // then displays the whole total.
-            PlayerPrefs.SetInt("data_totalCoinCount", temp + tempCoin);
+            PlayerPrefs.SetInt("data_totalCoinCount", PlayerPrefs.GetInt("data_totalCoinCount") + tempCoin);
             
             GameData.GD.currentCoinCount = PlayerPrefs.GetInt("data_totalCoinCount");
             totalCoinText.text = PlayerPrefs.GetInt("data_totalCoinCount").ToString("D6");
@@ -278,11 +276,10 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void PayForContinue()
     {
-        int temp = PlayerPrefs.GetInt("data_totalCoinCount");
         int failCount = PlayerPrefs.GetInt("FailCount");
         
         PlayerPrefs.SetInt("FailCount", failCount + 1);
-        PlayerPrefs.SetInt("data_totalCoinCount",  temp - (25 * (failCount + 1 )));
+        PlayerPrefs.SetInt("data_totalCoinCount",  PlayerPrefs.GetInt("data_totalCoinCount") - (25 * (failCount + 1 )));
         
         SceneManager.LoadScene("GameScene");
     }
