@@ -12,7 +12,8 @@ public class AttachmentData : ScriptableObject
     public int activateCost;
     public int rechargeCost;
     /// <summary>
-    /// Read by stored level in LoadAttachmentData. Levels 0 to 2 need entries here.
+    /// Read by stored level in LoadAttachmentData, and one level up in StoreManager's upgrades.
+    /// Levels 0 to 3 need entries here.
     /// </summary>
     public int[] upgradeCosts;
     public string[] upgradeDescriptions;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A coin that falls until it is near the player, then flies to the player, or flies to the drone
+/// A bolt that falls until it is near the player, then flies to the player, or flies to the drone
 /// once a magnet touches it.
 /// </summary>
 public class Bolt : MonoBehaviour
@@ -20,13 +20,13 @@ public class Bolt : MonoBehaviour
 
     private void OnEnable()
     {
-        // An uncollected coin returns to the pool after 6 seconds.
+        // An uncollected bolt returns to the pool after 6 seconds.
         Invoke("DestroyBolt", 6);
     }
     private void OnDisable()
     {
         // Cancelling on disable stops an early pickup from leaving a timer that would disable the
-        // reused coin later, and the reused coin starts unmagnetized.
+        // reused bolt later, and the reused bolt starts unmagnetized.
         CancelInvoke();
         magnet = false;
     }
@@ -40,7 +40,7 @@ public class Bolt : MonoBehaviour
     private void FixedUpdate()
     {
         float distance = Vector3.Distance(target.position, transform.position);
-        // The coin homes in only within 3 units and only while playerState is 0, so a dead player
+        // The bolt homes in only within 3 units and only while playerState is 0, so a dead player
         // draws nothing.
         if (distance <= 3.0f && GameData.GD.playerState == 0 && !magnet)
         {
@@ -53,7 +53,7 @@ public class Bolt : MonoBehaviour
             rb.MovePosition(transform.position - transform.up * Time.deltaTime * 15);
 
         }
-        // Once magnetized, the coin ignores the player and the floor and flies to the drone at 30
+        // Once magnetized, the bolt ignores the player and the floor and flies to the drone at 30
         // units per second.
         if (magnet)
         {
@@ -68,7 +68,7 @@ public class Bolt : MonoBehaviour
         {
             GameData.GD.BoltCounter();
             AudioManager.AM.AudioPlayer(0, 3.0f, 0.5f);
-            // If the pool is empty, the coin still counts but stays active.
+            // If the pool is empty, the bolt still counts but stays active.
             GameObject boltParticle = ObjectPooling.OP.GetPooledSmallBolt();
             if (boltParticle == null)
                 return;
@@ -81,7 +81,7 @@ public class Bolt : MonoBehaviour
             magnet = true;
 
         }
-        // Only a magnetized coin is collected by the drone. It counts as the player's pickup does.
+        // Only a magnetized bolt is collected by the drone. It counts as the player's pickup does.
         if(other.gameObject.tag == "Drone" && magnet)
         {
             magnet = false;

@@ -40,7 +40,7 @@ public class Controls : MonoBehaviour
     }
     
     /// <summary>
-    /// Called on death. Setting playerState to 1 makes Bolt stop pulling coins toward the player.
+    /// Called on death. Setting playerState to 1 makes coins and bolts stop homing in on the player.
     /// </summary>
     public void DeadMax()
     {

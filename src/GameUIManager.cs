@@ -144,7 +144,7 @@ public class GameUIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Called when the drone crashes. Progress is saved first, so a continue that reloads the scene
+    /// Called after the player is hit. Progress is saved first, so a continue that reloads the scene
     /// can restore it in Start.
     /// </summary>
     public void FailScreen()

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// This only times the magnet. The Magnet-tagged collider is what pulls coins, through Bolt.
+/// This only times the magnet. The Magnet-tagged collider is what pulls bolts, through Bolt.
 /// </summary>
 public class MagnetAttachment : MonoBehaviour
 {

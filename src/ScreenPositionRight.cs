@@ -6,9 +6,9 @@ public class ScreenPositionRight : MonoBehaviour {
     void Start () {
 
         // 10 is adjusted to display top-right
-        Vector3 X = new Vector3(Camera.main.pixelWidth - (Camera.main.pixelWidth * (45f / 100)), Camera.main.pixelHeight - (Camera.main.pixelWidth * (3.74f / 100)), 10);
-        // X sits at 55% of screen width.
-        gameObject.transform.position = Camera.main.ScreenToWorldPoint(X);
+        Vector3 screenPoint = new Vector3(Camera.main.pixelWidth - (Camera.main.pixelWidth * (45f / 100)), Camera.main.pixelHeight - (Camera.main.pixelWidth * (3.74f / 100)), 10);
+        // The point sits at 55% of screen width.
+        gameObject.transform.position = Camera.main.ScreenToWorldPoint(screenPoint);
     }
 
 }
