@@ -61,6 +61,19 @@ public class FailTests : Play
     }
 
     [Fact]
+    public void TwoRocketsHittingInOneStepEndTheRunOnceAndTheOfferStillOpens()
+    {
+        for (int i = 0; i < 2; i++)
+            Drop(ObjectPooling.OP.GetPooledRocket(), Player.transform.position + new Vector3(0, 2.5f, 0));
+        Do("wait 0.1");
+        Assert.Single(lines, l => l.Contains("content_type=User Failed"));
+        WaitUntil(() => At("UI/Fail Screen").activeSelf, 6);
+        Do("wait 1");
+        Assert.False(At("UI/Success Screen").activeSelf);
+        Assert.True(At("UI/Fail Screen/btn_AdForContinue").activeSelf);
+    }
+
+    [Fact]
     public void PayingContinuesTheRunWithItsTimeAndPickupsAndTheNextOfferCostsMore()
     {
         Pickups(3, 3);

@@ -220,14 +220,18 @@ namespace UnityEngine
             overlaps = now;
             foreach (var (a, b) in entered)
             {
+                // A collider that an earlier pair of this step switched off or deactivated tells no more.
+                if (!Awake(a) || !Awake(b)) continue;
                 Touch(a, b);
                 Touch(b, a);
             }
         }
 
+        static bool Awake(Collider collider) => collider.enabled && collider.gameObject.activeInHierarchy;
+
         static void Touch(Collider self, Collider other)
         {
-            if (!self.enabled || !self.gameObject.activeInHierarchy) return;
+            if (!Awake(self)) return;
             foreach (var script in self.gameObject.components.OfType<MonoBehaviour>().ToList())
                 Call(script, "OnTriggerEnter", other);
         }
