@@ -63,9 +63,7 @@ public class FailTests : Play
     [Fact]
     public void TwoRocketsHittingInOneStepEndTheRunOnceAndTheOfferStillOpens()
     {
-        for (int i = 0; i < 2; i++)
-            Drop(ObjectPooling.OP.GetPooledRocket(), Player.transform.position + new Vector3(0, 2.5f, 0));
-        Do("wait 0.1");
+        Die(2);
         Assert.Single(lines, l => l.Contains("content_type=User Failed"));
         WaitUntil(() => At("UI/Fail Screen").activeSelf, 6);
         Do("wait 1");

@@ -44,10 +44,11 @@ public abstract class Play
         return pooled;
     }
 
-    /// <summary>A rocket right over the player's head: the next step ends the run.</summary>
-    protected static void Die()
+    /// <summary>Rockets right over the player's head, all hitting in the next step: it ends the run.</summary>
+    protected static void Die(int rockets = 1)
     {
-        Drop(ObjectPooling.OP.GetPooledRocket(), Player.transform.position + new Vector3(0, 2.5f, 0));
+        for (int i = 0; i < rockets; i++)
+            Drop(ObjectPooling.OP.GetPooledRocket(), Player.transform.position + new Vector3(0, 2.5f, 0));
         Do("wait 0.1");
     }
 
